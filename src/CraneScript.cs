@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class CraneScript : MonoBehaviour {
+
+
+    Animator animm;
+    public GameObject crane;
+
+    // Use this for initialization
+    void Start () {
+        // Relies on the crane layout: child 0, then its child 1, holds the Animator.
+        animm = crane.gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.GetComponent<Animator>();
+
+    }
+
+   public void upCrane()
+    {
+        // The state names must match the states in the Animator controller.
+        animm.Play("craneUp");
+    }
+
+    public void downCrane()
+    {
+        animm.Play("craneDown");
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class lightScript : MonoBehaviour
+{
+
+    bool Impact;
+    public float Sqr;
+    // Use this for initialization
+    void Start()
+    {
+        Impact = true;
+        gameObject.GetComponent<Light>().intensity = 7;
+        // Sqr is the square of the starting intensity with its sign kept, so 7 gives 49.
+        Sqr = gameObject.GetComponent<Light>().intensity * gameObject.GetComponent<Light>().intensity * ((gameObject.GetComponent<Light>().intensity < 0) ? (-1) : (1));
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Impact == true)
+        {
+            // The loss per frame divides by deltaTime, so the light fades faster at higher frame
+            // rates; at 60 fps it loses about 0.29 per frame.
+            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+            if (gameObject.GetComponent<Light>().intensity <= 0)
+            {
+                // The whole object is removed once the light has faded out.
+                Destroy(gameObject);
+            }
+        }
+    }
+}
