@@ -39,6 +39,12 @@ public class GameManagerScript : MonoBehaviour
     void OnApplicationPause(bool pauseStatus)
     {
     }
+
+    // The shared instance outlives the scene, so its handler is taken off with this manager.
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+    }
     // Use this for initialization
     void Start()
     {
@@ -260,7 +266,6 @@ public class GameManagerScript : MonoBehaviour
     public void RequestRewardBasedVideo()
     {
 
-        // The same handler on the shared instance is added each time Start runs.
         string adUnitIdRewarded = rewardedAdID;
         AdRequest request = new AdRequest.Builder().Build();
         rewardBasedVideo.LoadAd(request, adUnitIdRewarded);

@@ -57,7 +57,7 @@ public class TypeWriterEffect : MonoBehaviour{
 
 		int i = 0;
 
-		while(i < fullText.Length){
+		while(i <= fullText.Length){
 
 			currentText = fullText.Substring (0, i);
 
