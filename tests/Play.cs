@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 // Each test starts as a fresh install would, and plays through the scenes that example/ builds.
 public abstract class Play
 {
+    protected const string Interstitial = "AdMob interstitial shown";
     readonly StringWriter output = new StringWriter();
 
     protected Play()
