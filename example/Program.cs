@@ -6,7 +6,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    static void Play(float seconds)
+    // Frames of 0.1 s for the given time.
+    public static void Play(float seconds)
     {
         for (int frame = 0; frame < System.MathF.Round(seconds * 10); frame++) Host.Frame(0.1f);
     }

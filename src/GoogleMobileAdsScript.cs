@@ -21,7 +21,7 @@ public class GoogleMobileAdsScript : MonoBehaviour
 
     public void ShowInterstitial()
     {
-        if (interstitial != null && interstitial.IsLoaded())
+        if (interstitial.IsLoaded())
         {
             interstitial.Show();
         }

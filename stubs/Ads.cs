@@ -58,7 +58,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("AdMob rewarded video shown: " + adUnitId);
-            OnAdRewarded?.Invoke(this, new Reward { Type = adUnitId, Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
         }
     }
 }

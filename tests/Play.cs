@@ -19,14 +19,11 @@ public abstract class Play
         Advertisement.isInitialized = false;
         MainMenuScript.LevelPanelOn = false;
         Host.BuildScene = Scenes.Build;
-        Load("");
+        Load(""); // an empty scene: nothing left from the test before
         System.Console.SetOut(output);
     }
 
-    protected static void Frames(float seconds)
-    {
-        for (int frame = 0; frame < System.MathF.Round(seconds * 10); frame++) Host.Frame(0.1f);
-    }
+    protected static void Frames(float seconds) => Program.Play(seconds);
 
     protected static void Load(string scene)
     {
