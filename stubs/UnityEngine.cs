@@ -299,13 +299,18 @@ namespace UnityEngine
                 coroutines.Add((coroutine.script, coroutine.routine, Time.time + ((coroutine.routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
 
+        static void AwakeActive()
+        {
+            foreach (GameObject go in GameObject.scene.Where(go => go.activeInHierarchy).ToList()) Awake(go);
+        }
+
         static bool Runs(MonoBehaviour script) => !script.destroyed && script.enabled && script.owner.activeInHierarchy;
 
         public static void Frame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (GameObject go in GameObject.scene.Where(go => go.activeInHierarchy).ToList()) Awake(go);
+            AwakeActive();
             foreach (MonoBehaviour script in Scripts().Where(s => s.awoken && !s.started).ToList())
             {
                 if (!Runs(script)) continue;
@@ -317,10 +322,10 @@ namespace UnityEngine
             foreach (var invoke in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList())
             {
                 invokes.Remove(invoke);
-                if (!invoke.script.destroyed) Call(invoke.script, invoke.method);
+                Call(invoke.script, invoke.method);
             }
             foreach (var coroutine in coroutines.Where(c => c.due <= Time.time).ToList())
-                if (!coroutine.script.destroyed && coroutines.Contains(coroutine)) Step(coroutine);
+                if (coroutines.Contains(coroutine)) Step(coroutine);
             foreach (Object obj in destroying.ToList()) Remove(obj);
             destroying.Clear();
             if (sceneToLoad == null) return;
@@ -328,7 +333,7 @@ namespace UnityEngine
             activeScene = sceneToLoad;
             sceneToLoad = null;
             BuildScene(activeScene);
-            foreach (GameObject go in GameObject.scene.Where(go => go.activeInHierarchy).ToList()) Awake(go);
+            AwakeActive();
         }
 
         static void Remove(Object obj)
