@@ -9,9 +9,8 @@ public class Barrels : MonoBehaviour {
 
     private void OnCollisionEnter(Collision col)
     {
-        // Any hit from layer 10 ends the game one second later, and every hit schedules another
-        // call.
-        if(col.gameObject.layer == 10)
+        // Any hit from layer 10 ends the game one second later; hits before then add no second call.
+        if(col.gameObject.layer == 10 && !IsInvoking("GameOverDelay"))
         {
             Invoke("GameOverDelay", 1);
         }

@@ -44,7 +44,7 @@ public class LevelTenScript : MonoBehaviour {
 
 			}
 
-		} else {
+		} else if (col.GetComponent<RCCCarControllerV2> ()) {
 
 			RCCCarControllerV2.Instance.handbrakeInput = 1;
 			RCCCarControllerV2.Instance.Brake = true;

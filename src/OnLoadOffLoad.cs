@@ -46,7 +46,7 @@ public class OnLoadOffLoad : MonoBehaviour {
 
 			}
 
-		} else {
+		} else if (col.GetComponent<RCCCarControllerV2> ()) {
 
 			RCCCarControllerV2.Instance.handbrakeInput = 1;
 			RCCCarControllerV2.Instance.Brake = true;
@@ -133,7 +133,7 @@ public class OnLoadOffLoad : MonoBehaviour {
 
 			if (col.GetComponent<RCCCarControllerV2> ()) {
 
-				RCCCarControllerV2.Instance.handbrakeInput = 1;
+				RCCCarControllerV2.Instance.handbrakeInput = 0;
 				RCCCarControllerV2.Instance.Brake = false;
 
 				BusIsOnStop = false;

@@ -19,9 +19,8 @@ public class lightScript : MonoBehaviour
     {
         if (Impact == true)
         {
-            // The loss per frame divides by deltaTime, so the light fades faster at higher frame
-            // rates; at 60 fps it loses about 0.29 per frame.
-            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+            // The loss is Sqr * 0.36 per second at any frame rate; at 60 fps about 0.29 per frame.
+            gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.36f;
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
                 // The whole object is removed once the light has faded out.

@@ -19,9 +19,8 @@ public class lightScriptLong : MonoBehaviour
     {
         if (Impact == true)
         {
-            // Half the factor of lightScript; at 60 fps it loses about 0.075 per frame, and faster
-            // at higher frame rates.
-            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.00005f;
+            // Half the factor of lightScript; at 60 fps it loses about 0.075 per frame.
+            gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.18f;
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
                 Destroy(gameObject);

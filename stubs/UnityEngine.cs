@@ -105,6 +105,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
 
+        public bool IsInvoking(string methodName) => Host.invokes.Exists(i => i.script == this && i.method == methodName);
+
         public void StartCoroutine(IEnumerator routine) => Host.Step((this, routine, 0));
 
         public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => c.script == this);

@@ -32,10 +32,15 @@ public class SiteObjectTests : Play
         Frames(1.1f);
         Assert.False(GameOver.activeSelf);
         Hit(barrel, ground);
-        Frames(0.9f);
+        Frames(0.5f);
+        Hit(barrel, ground);
+        Frames(0.4f);
         Assert.False(GameOver.activeSelf);
         Frames(0.2f);
         Assert.True(GameOver.activeSelf);
+        GameManagerScript.Instance.ShowRewardedVideoAds();
+        Frames(1);
+        Assert.False(GameOver.activeSelf);
 
         City(1);
         vehicle = new GameObject("Vehicle").AddComponent<vehicleScript>();
@@ -73,7 +78,10 @@ public class SiteObjectTests : Play
         Assert.False(car.Brake);
         Send(pickup, "OnTriggerExit", car.gameObject);
         Frames(0.1f);
+        Assert.Equal(0, car.handbrakeInput);
 
+        Touch(drop, Point("Traffic"));
+        Assert.False(car.Brake || OnLoadOffLoad.BusIsOnStop);
         Touch(drop, car.gameObject);
         Send(drop, "OnTriggerStay", car.gameObject);
         Assert.True(!luggage.activeSelf && LevelComplete.activeSelf && Time.timeScale == 0);
@@ -178,20 +186,21 @@ public class SiteObjectTests : Play
         tyre.transform.eulerAngles = new Vector3(0, 0, 40);
         TyreRotation cover = new GameObject("Cover").AddComponent<TyreRotation>();
         cover.Tyre = tyre;
+        Host.Frame(0.5f);
+        Assert.Equal(new Vector3(45, 0, 15), kunai.transform.eulerAngles);
+        Assert.Equal(tyre.transform.eulerAngles, cover.transform.eulerAngles);
+
         Light flash = new GameObject("Flash").AddComponent<Light>();
         flash.gameObject.AddComponent<lightScript>();
         Light glow = new GameObject("Glow").AddComponent<Light>();
         glow.gameObject.AddComponent<lightScriptLong>();
-
-        Host.Frame(0.5f);
-        Assert.Equal(new Vector3(45, 0, 15), kunai.transform.eulerAngles);
-        Assert.Equal(tyre.transform.eulerAngles, cover.transform.eulerAngles);
-        Assert.Equal(7 - 2 * 49 * 0.0001f, flash.intensity, 4);
-        Assert.Equal(5 - 2 * 25 * 0.00005f, glow.intensity, 4);
-        for (int frame = 0; frame < 15; frame++) Host.Frame(0.01f);
+        Host.Frame(0.1f);
+        Assert.Equal(7 - 0.1f * 49 * 0.36f, flash.intensity, 4);
+        Assert.Equal(5 - 0.1f * 25 * 0.18f, glow.intensity, 4);
+        for (int frame = 0; frame < 30; frame++) Host.Frame(0.01f);
         Assert.False(flash);
         Assert.True(glow);
-        for (int frame = 0; frame < 30; frame++) Host.Frame(0.01f);
+        for (int frame = 0; frame < 72; frame++) Host.Frame(0.01f);
         Assert.False(glow);
     }
 }
