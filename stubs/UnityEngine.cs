@@ -286,7 +286,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour script in go.components.OfType<MonoBehaviour>().ToList())
             {
-                if (script.awoken || script.destroyed || !go.activeInHierarchy) continue;
+                if (script.awoken || !go.activeInHierarchy) continue;
                 script.awoken = true;
                 Call(script, "Awake");
             }
@@ -306,7 +306,7 @@ namespace UnityEngine
             foreach (GameObject go in GameObject.scene.Where(go => go.activeInHierarchy).ToList()) Awake(go);
         }
 
-        static bool Runs(MonoBehaviour script) => !script.destroyed && script.enabled && script.owner.activeInHierarchy;
+        static bool Runs(MonoBehaviour script) => script.enabled && script.owner.activeInHierarchy;
 
         public static void Frame(float seconds)
         {
