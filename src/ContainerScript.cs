@@ -12,7 +12,7 @@ public class ContainerScript : MonoBehaviour {
     void Start()
     {
         // Relies on the fork-lift layout: child 0, then its child 5, holds the Animator.
-        animm = forkLift.gameObject.transform.GetChild(0).gameObject.transform.GetChild(5).gameObject.GetComponent<Animator>();
+        animm = forkLift.transform.GetChild(0).GetChild(5).GetComponent<Animator>();
     }
 
     void OnTriggerEnter(Collider col)

@@ -9,7 +9,7 @@ public class CraneScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Relies on the crane layout: child 0, then its child 1, holds the Animator.
-        animm = crane.gameObject.transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.GetComponent<Animator>();
+        animm = crane.transform.GetChild(0).GetChild(1).GetComponent<Animator>();
 
     }
 

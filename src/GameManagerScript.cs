@@ -123,7 +123,7 @@ public class GameManagerScript : MonoBehaviour
     public void GameOverFunc()
     {
         Time.timeScale = 0;
-        GameOver.gameObject.SetActive(true);
+        GameOver.SetActive(true);
         // A Unity ad is used when one is ready; otherwise an AdMob interstitial is shown and
         // another is requested.
         if (Advertisement.IsReady())
@@ -147,7 +147,7 @@ public class GameManagerScript : MonoBehaviour
             PlayerPrefs.SetInt("jeepLevelCompleted", i += 1);
             once = true;
         }
-        LevelComplete.gameObject.SetActive(true);
+        LevelComplete.SetActive(true);
 
        
         if (Advertisement.IsReady())
@@ -198,7 +198,7 @@ public class GameManagerScript : MonoBehaviour
     public void Pause()
     {
         Time.timeScale = 0;
-        PausePanel.gameObject.SetActive(true);
+        PausePanel.SetActive(true);
         GoogleMobileAdsScript.Instance.ShowInterstitial();
         GoogleMobileAdsScript.Instance.RequestInterstitial();
     }
@@ -230,14 +230,14 @@ public class GameManagerScript : MonoBehaviour
     {
         if (cameraCount)
         {
-            rccCamera.GetComponent<RCCCarCamera>().distance = 15;
-            rccCamera.GetComponent<RCCCarCamera>().height = 8;
+            rccCamera.distance = 15;
+            rccCamera.height = 8;
             cameraCount = false;
         }
         else
         {
-            rccCamera.GetComponent<RCCCarCamera>().distance = 7;
-            rccCamera.GetComponent<RCCCarCamera>().height = 4;
+            rccCamera.distance = 7;
+            rccCamera.height = 4;
             cameraCount = true;
         }
     }
@@ -245,7 +245,7 @@ public class GameManagerScript : MonoBehaviour
     public void Resume()
     {
         Time.timeScale = 1;
-        PausePanel.gameObject.SetActive(false);
+        PausePanel.SetActive(false);
     }
 
     public void NotificationCloseButton()

@@ -6,7 +6,7 @@ public class JeckScript : MonoBehaviour {
     public GameObject forkLift;
 	// Use this for initialization
 	void Start () {
-        animm = forkLift.gameObject.transform.GetChild(0).gameObject.transform.GetChild(5).gameObject.GetComponent<Animator>();
+        animm = forkLift.transform.GetChild(0).GetChild(5).GetComponent<Animator>();
         
     }
 

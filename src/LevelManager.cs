@@ -29,7 +29,7 @@ public class LevelManager : MonoBehaviour
             PlayerPrefs.SetInt("BrickCount", 0);
             Vehicles[0].SetActive(true);
             Cameramain.GetComponent<RCCCarCamera>().playerCar = Vehicles[0].transform;
-            Levels[0].gameObject.SetActive(true);
+            Levels[0].SetActive(true);
             // Moves whichever controller is RCCCarControllerV2.Instance, so the vehicle turned on
             // above must be the one that registers as the instance.
             RCCCarControllerV2.Instance.transform.position = Pos[0].transform.position;
@@ -43,7 +43,7 @@ public class LevelManager : MonoBehaviour
             PlayerPrefs.SetInt("RockCount", 0);
             Vehicles[0].SetActive(true);
             Cameramain.GetComponent<RCCCarCamera>().playerCar = Vehicles[0].transform;
-            Levels[1].gameObject.SetActive(true);
+            Levels[1].SetActive(true);
             RCCCarControllerV2.Instance.transform.position = Pos[1].transform.position;
             RCCCarControllerV2.Instance.transform.rotation = Pos[1].transform.rotation;
             FindObjectOfType<Timer>().minutes = timer[1].x;
@@ -54,7 +54,7 @@ public class LevelManager : MonoBehaviour
             PipeDestinationScript.count = 0;
             Vehicles[1].SetActive(true);
             Cameramain.GetComponent<RCCCarCamera>().playerCar = Vehicles[1].transform;
-            Levels[2].gameObject.SetActive(true);
+            Levels[2].SetActive(true);
             RCCCarControllerV2.Instance.transform.position = Pos[2].transform.position;
             RCCCarControllerV2.Instance.transform.rotation = Pos[2].transform.rotation;
             FindObjectOfType<Timer>().minutes = timer[2].x;
@@ -65,7 +65,7 @@ public class LevelManager : MonoBehaviour
             DumbTruckScript.count = 0;
             Vehicles[0].SetActive(true);
             Cameramain.GetComponent<RCCCarCamera>().playerCar = Vehicles[0].transform;
-            Levels[3].gameObject.SetActive(true);
+            Levels[3].SetActive(true);
             RCCCarControllerV2.Instance.transform.position = Pos[3].transform.position;
             RCCCarControllerV2.Instance.transform.rotation = Pos[3].transform.rotation;
             FindObjectOfType<Timer>().minutes = timer[3].x;
@@ -76,7 +76,7 @@ public class LevelManager : MonoBehaviour
             ContainerDestination.count = 0;
             Vehicles[1].SetActive(true);
             Cameramain.GetComponent<RCCCarCamera>().playerCar = Vehicles[1].transform;
-            Levels[4].gameObject.SetActive(true);
+            Levels[4].SetActive(true);
             RCCCarControllerV2.Instance.transform.position = Pos[4].transform.position;
             RCCCarControllerV2.Instance.transform.rotation = Pos[4].transform.rotation;
             FindObjectOfType<Timer>().minutes = timer[4].x;
@@ -87,18 +87,18 @@ public class LevelManager : MonoBehaviour
         // controller as it is.
         if (PlayerPrefs.GetString("Controls") == "Arrows")
         {
-            RCCCarControllerV2.Instance.gameObject.GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
-            RCCCarControllerV2.Instance.gameObject.GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
+            RCCCarControllerV2.Instance.steeringWheelControl = false;
+            RCCCarControllerV2.Instance.useAccelerometerForSteer = false;
         }
         else if (PlayerPrefs.GetString("Controls") == "Steering")
         {
-            RCCCarControllerV2.Instance.gameObject.GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
-            RCCCarControllerV2.Instance.gameObject.GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
+            RCCCarControllerV2.Instance.steeringWheelControl = true;
+            RCCCarControllerV2.Instance.useAccelerometerForSteer = false;
         }
         else if (PlayerPrefs.GetString("Controls") == "Tilt")
         {
-            RCCCarControllerV2.Instance.gameObject.GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
-            RCCCarControllerV2.Instance.gameObject.GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = true;
+            RCCCarControllerV2.Instance.steeringWheelControl = false;
+            RCCCarControllerV2.Instance.useAccelerometerForSteer = true;
         }
 
         RCCCarControllerV2.Instance.mobileController = true;

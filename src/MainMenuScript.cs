@@ -123,8 +123,8 @@ public class MainMenuScript : MonoBehaviour {
 
 	public void Back(){
 
-		LevelPanel.gameObject.SetActive (false);
-		MainMenuPanel.gameObject.SetActive (true);
+		LevelPanel.SetActive (false);
+		MainMenuPanel.SetActive (true);
 
 		// Show, then request: a shown interstitial is used up, so the next one is loaded now.
 		GoogleMobileAdsScript.Instance.ShowInterstitial ();
@@ -143,15 +143,15 @@ public class MainMenuScript : MonoBehaviour {
 
 	public void Play(){
 
-		LevelPanel.gameObject.SetActive (true);
-		MainMenuPanel.gameObject.SetActive (false);
+		LevelPanel.SetActive (true);
+		MainMenuPanel.SetActive (false);
 
 	}
 
 	public void Settings(){
 
-		SettingPanel.gameObject.SetActive (true);
-		MainMenuPanel.gameObject.SetActive (false);
+		SettingPanel.SetActive (true);
+		MainMenuPanel.SetActive (false);
 
 	}
 
@@ -163,8 +163,8 @@ public class MainMenuScript : MonoBehaviour {
 
 	public void CloseSettingPanel(){
 
-		SettingPanel.gameObject.SetActive (false);
-		MainMenuPanel.gameObject.SetActive (true);
+		SettingPanel.SetActive (false);
+		MainMenuPanel.SetActive (true);
 
 		PlayerPrefs.SetFloat ("Volume", MusicMain.volume);
 

@@ -31,7 +31,7 @@ public class PipeDestinationScript : MonoBehaviour {
 
 
 				pipes[count].SetActive(true);
-				pipes[count].gameObject.GetComponent<Rigidbody>().isKinematic = false;
+				pipes[count].GetComponent<Rigidbody>().isKinematic = false;
 
 				count++;
 

@@ -17,7 +17,7 @@ public class PipeScript : MonoBehaviour {
 
 		// Depends on the hierarchy: the Animator sits on the sixth child of forkLift's first
 		// child.
-		animm = forkLift.gameObject.transform.GetChild (0).gameObject.transform.GetChild (5).gameObject.GetComponent<Animator> ();
+		animm = forkLift.transform.GetChild (0).GetChild (5).GetComponent<Animator> ();
 	}
 
 
