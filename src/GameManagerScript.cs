@@ -266,9 +266,8 @@ public class GameManagerScript : MonoBehaviour
     public void RequestRewardBasedVideo()
     {
 
-        string adUnitIdRewarded = rewardedAdID;
         AdRequest request = new AdRequest.Builder().Build();
-        rewardBasedVideo.LoadAd(request, adUnitIdRewarded);
+        rewardBasedVideo.LoadAd(request, rewardedAdID);
     }
 
     public void ShowRewardedVideoAds()
@@ -291,7 +290,7 @@ public class GameManagerScript : MonoBehaviour
         {
             ResultText.gameObject.SetActive(true);
             ResultText.text = "Sorry,the ad is not available";
-            Invoke("Setoff", 2f); ;
+            Invoke("Setoff", 2f);
         }
 
     }
@@ -329,8 +328,6 @@ public class GameManagerScript : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         ResultText.gameObject.SetActive(true);
         ResultText.text = "Great, you have been rewarded with extra time";
         Invoke("Setoff", 2f);

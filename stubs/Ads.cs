@@ -15,8 +15,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class InterstitialAd
@@ -58,7 +56,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("AdMob rewarded video shown: " + adUnitId);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }
