@@ -3,7 +3,7 @@ using UnityEngine;
 public class ContainerScript : MonoBehaviour {
 
     public GameObject jeckContainer;
-    Animator animm;
+    Animator animator;
     public GameObject forkLift;
     bool jeckDown;
     public GameObject stop;
@@ -12,7 +12,7 @@ public class ContainerScript : MonoBehaviour {
     void Start()
     {
         // Relies on the fork-lift layout: child 0, then its child 5, holds the Animator.
-        animm = forkLift.transform.GetChild(0).GetChild(5).GetComponent<Animator>();
+        animator = forkLift.transform.GetChild(0).GetChild(5).GetComponent<Animator>();
     }
 
     void OnTriggerEnter(Collider col)
@@ -28,7 +28,7 @@ public class ContainerScript : MonoBehaviour {
                 // The object is only removed at the end of the frame, so the animation call below
                 // still runs.
                 Destroy(gameObject);
-                animm.Play("JeckUp");
+                animator.Play("JeckUp");
             }
 
         }

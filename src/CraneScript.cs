@@ -3,24 +3,24 @@ using UnityEngine;
 public class CraneScript : MonoBehaviour {
 
 
-    Animator animm;
+    Animator animator;
     public GameObject crane;
 
     // Use this for initialization
     void Start () {
         // Relies on the crane layout: child 0, then its child 1, holds the Animator.
-        animm = crane.transform.GetChild(0).GetChild(1).GetComponent<Animator>();
+        animator = crane.transform.GetChild(0).GetChild(1).GetComponent<Animator>();
 
     }
 
    public void upCrane()
     {
         // The state names must match the states in the Animator controller.
-        animm.Play("craneUp");
+        animator.Play("craneUp");
     }
 
     public void downCrane()
     {
-        animm.Play("craneDown");
+        animator.Play("craneDown");
     }
 }

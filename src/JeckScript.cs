@@ -2,22 +2,22 @@ using UnityEngine;
 
 public class JeckScript : MonoBehaviour {
 
-    Animator animm;
+    Animator animator;
     public GameObject forkLift;
 	// Use this for initialization
 	void Start () {
-        animm = forkLift.transform.GetChild(0).GetChild(5).GetComponent<Animator>();
+        animator = forkLift.transform.GetChild(0).GetChild(5).GetComponent<Animator>();
         
     }
 
     public void UpJeck()
     {
-        animm.Play("JeckUp");
+        animator.Play("JeckUp");
     }
 
     public void DownJeck()
     {
-        animm.Play("JeckDown");
+        animator.Play("JeckDown");
     }
 
 }

@@ -4,7 +4,7 @@ public class PipeScript : MonoBehaviour {
 
 	public GameObject jeckPipe;
 
-	Animator animm;
+	Animator animator;
 
 	public GameObject forkLift;
 
@@ -17,7 +17,7 @@ public class PipeScript : MonoBehaviour {
 
 		// Depends on the hierarchy: the Animator sits on the sixth child of forkLift's first
 		// child.
-		animm = forkLift.transform.GetChild (0).GetChild (5).GetComponent<Animator> ();
+		animator = forkLift.transform.GetChild (0).GetChild (5).GetComponent<Animator> ();
 	}
 
 
@@ -39,7 +39,7 @@ public class PipeScript : MonoBehaviour {
 				// runs.
 				Destroy(gameObject);
 
-				animm.Play ("JeckUp");
+				animator.Play ("JeckUp");
 
 			}
 
