@@ -15,14 +15,14 @@ public class GameManagerScript : MonoBehaviour
     public GameObject PausePanel, music;
     public AudioSource Music_Source;
     int MusicCounter;
-    bool cameraCount = true;
+    bool cameraNear = true;
     public Sprite s1, s2;
     public Button Music_btn;
     int gear;
     public Button gearUp, gearDown;
     public Image gearBox;
 
-    int n, i;
+    int unlockedLevel, currentLevel;
     public RCCCarCamera rccCamera;
     bool soundMute;
     bool once;
@@ -72,8 +72,8 @@ public class GameManagerScript : MonoBehaviour
 
         // Instance is set in Start, so other scripts must not call it before this runs.
         Instance = this;
-        n = PlayerPrefs.GetInt("jeepLevelCompleted", 1);
-        i = PlayerPrefs.GetInt("Level", 1);
+        unlockedLevel = PlayerPrefs.GetInt("jeepLevelCompleted", 1);
+        currentLevel = PlayerPrefs.GetInt("Level", 1);
 
         // A volume at or below 0.01 counts as muted.
         if (PlayerPrefs.GetFloat("Volume", 0.5f) <= 0.01f)
@@ -141,10 +141,10 @@ public class GameManagerScript : MonoBehaviour
     {
         Time.timeScale = 0;
         // Progress only moves forward when this level is the highest one reached, and only once
-        // per scene; for example, with n = 2 and i = 2 the saved value becomes 3.
-        if (n <= i && !once)
+        // per scene; with unlockedLevel = 2 and currentLevel = 2 the saved value becomes 3.
+        if (unlockedLevel <= currentLevel && !once)
         {
-            PlayerPrefs.SetInt("jeepLevelCompleted", i += 1);
+            PlayerPrefs.SetInt("jeepLevelCompleted", currentLevel += 1);
             once = true;
         }
         LevelComplete.SetActive(true);
@@ -228,17 +228,17 @@ public class GameManagerScript : MonoBehaviour
 
     public void Camera()
     {
-        if (cameraCount)
+        if (cameraNear)
         {
             rccCamera.distance = 15;
             rccCamera.height = 8;
-            cameraCount = false;
+            cameraNear = false;
         }
         else
         {
             rccCamera.distance = 7;
             rccCamera.height = 4;
-            cameraCount = true;
+            cameraNear = true;
         }
     }
 

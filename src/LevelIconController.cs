@@ -4,17 +4,17 @@ using UnityEngine.UI;
 public class LevelIconController : MonoBehaviour {
 
     public int level;
-    int n;
+    int unlockedLevel;
     // Use this for initialization
     void Start()
     {
-        n = PlayerPrefs.GetInt("jeepLevelCompleted", 1);
+        unlockedLevel = PlayerPrefs.GetInt("jeepLevelCompleted", 1);
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (level <= n)
+        if (level <= unlockedLevel)
         {
             GetComponent<Button>().enabled = true;
             if (transform.childCount > 0)
