@@ -9,7 +9,6 @@ using Xunit;
 public class CitySceneTests : Play
 {
 
-    static GameObject Crane => Find<LevelManager>().Vehicles[0];
     static GameObject Forklift => Find<LevelManager>().Vehicles[1];
     static GameObject CraneFront => Child(Crane, "CraneFront");
     static GameObject Jeck => Child(Forklift, "Jeck");

@@ -40,6 +40,8 @@ public abstract class Play
 
     protected static T Find<T>() where T : Component => Object.FindObjectOfType<T>();
 
+    protected static GameObject Crane => Find<LevelManager>().Vehicles[0];
+
     protected static T[] All<T>(GameObject parent) where T : Component =>
         Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).GetComponent<T>()).Where(c => c).ToArray();
 

@@ -4,7 +4,6 @@ using Xunit;
 // The site's props, each built beside City_Scene as a level would hold it.
 public class SiteObjectTests : Play
 {
-    static GameObject Crane => Find<LevelManager>().Vehicles[0];
     static GameObject GameOver => GameManagerScript.Instance.GameOver;
     static GameObject LevelComplete => GameManagerScript.Instance.LevelComplete;
 
