@@ -402,12 +402,11 @@ namespace UnityEngine.UI
     public class Slider : Behaviour
     {
         float current;
-        public float minValue;
         public float maxValue = 1;
         public float value
         {
             get => current;
-            set => current = Math.Clamp(value, minValue, maxValue);
+            set => current = Math.Clamp(value, 0, maxValue);
         }
     }
 }
